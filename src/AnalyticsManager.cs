@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Game
+{
+    /// <summary>
+    /// Holds no members; it only reserves the name in the Game namespace.
+    /// </summary>
+    public class AnalyticsManager
+    {
+    }
+}

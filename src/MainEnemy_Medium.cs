@@ -1,0 +1,13 @@
+using UnityEngine;
+using Base;
+
+namespace Game 
+{
+    /// <summary>
+    /// Relies entirely on the MainEnemy behaviour.
+    /// </summary>
+    public class MainEnemy_Medium : MainEnemy
+    {
+        
+    }
+}
