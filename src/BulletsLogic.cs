@@ -65,7 +65,7 @@ namespace Game
         #endregion Unity Methods
 
         #region Public Methods
-        public MainBullet Shoot(Vector2 startPos, Vector2 dir, GameObject parentObject, MainBulletType bulletType, bool playSound)
+        public MainBullet Shoot(Vector2 startPos, Vector2 dir, GameObject parentObject, MainBulletType bulletType, bool playSound = true)
         {
             MainBullet bullet = null;
             // Enemy, small, charger and teleporter shots keep this default sound.

@@ -48,7 +48,7 @@ namespace Game
         }
 
         //Take Damage----------------------------------
-        public virtual bool TakeDamage(int damage, EnemyPiece contact, GameObject source)
+        public virtual bool TakeDamage(int damage, EnemyPiece contact, GameObject source = null)
         {
             // Returns false when the piece is already at zero, so hits on broken pieces are
             // ignored.

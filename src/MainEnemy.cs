@@ -104,7 +104,7 @@ namespace Game
                             movingEnd = p.p + offset;
                             // The next point is used only to bend the curve; when it looks ahead
                             // to the loop target, the turn runs smoothly into the loop.
-                            if (p.l >= 0 && (p.n >= 0 || enemyData.isProp))
+                            if (p.l >= 0 && (p.n > 0 || enemyData.isProp))
                             {
                                 movingNext = path.points[p.l].p + offset;
                             }

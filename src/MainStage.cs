@@ -267,17 +267,17 @@ namespace Game
 				//Released bullet
 				int charged = Mathf.FloorToInt(1 + chargingTime / config.mainConfig.shotChargeMaxTime * config.mainConfig.shotChargeMaxFactor);
 
-				MainBulletType bulletType = MainBulletType.FRIENDLY_BULLET_MEDIUM;
+				MainBulletType bulletType = MainBulletType.SHIP1;
 				if (charged == 1)
 				{
-					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.FRIENDLY_LASER_MEDIUM :  MainBulletType.FRIENDLY_BULLET_MEDIUM;
+					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.LASER1 :  MainBulletType.SHIP1;
 				}
 				else if (charged == 2)
 				{
-					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.FRIENDLY_LASER_BIG :  MainBulletType.FRIENDLY_BULLET_BIG;
+					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.LASER2 :  MainBulletType.SHIP2;
 				}
 				else {
-					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.FRIENDLY_LASER_MASSIVE :  MainBulletType.FRIENDLY_BULLET_MASSIVE;
+					bulletType = matchData.match_style == StyleType.LASER ? MainBulletType.LASER3 :  MainBulletType.SHIP3;
 				}
 
 				bulletsLogic.Shoot(mainShip.barrel.GetPosXY(), new Vector2(0, 1), mainShip.gameObject, bulletType);
@@ -334,7 +334,7 @@ namespace Game
 				} else if (damage < 0) {
 					// Negative damage adds health; no upper bound is applied here.
 					matchData.ship_health -= damage;
-					BaseSingleton<SoundManager>.instance.PlaySound(audioLogic.shipHeal);
+					ship.ShowHealEffect ();
 					ship.UpdateSprite ();
 				}
 			}

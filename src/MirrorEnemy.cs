@@ -27,7 +27,7 @@ namespace Game
 				if (GetPosY() < -1) {
 					Kill ();
 				} else {
-					SetPosY (-Time.fixedDeltaTime * speedFactor * enemyData.speed);
+					SetPosY (-Time.fixedDeltaTime * speedFactor * enemyData.speed, true);
 					UpdatePiecesPosition ();
 				}
 			}

@@ -1,0 +1,9 @@
+namespace Game
+{
+    public enum EnemyPathType
+    {
+        NORMAL,
+        LOOP_MEDIUM,
+        LOOP_LARGE
+    }
+}

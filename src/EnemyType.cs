@@ -1,0 +1,30 @@
+namespace Game
+{
+    public enum EnemyType
+    {
+        CIRCLE_OBSTACLE,
+        DODGE_OBSTACLE,
+        MIRROR_OBSTACLE,
+        MAIN_BOSS,
+        MAIN_CANNON,
+        MAIN_CATAPULT,
+        MAIN_CHARGER,
+        MAIN_FIELDDOWN,
+        MAIN_FIELDUP,
+        MAIN_HEAVY,
+        MAIN_LIGHT,
+        MAIN_MEDIUM,
+        MAIN_PORTAL,
+        MAIN_REFLECTOR,
+        MAIN_ROCK,
+        MAIN_RUBBER,
+        MAIN_RUNE,
+        MAIN_SCOUT,
+        MAIN_SPINNER,
+        MAIN_SPLITTER,
+        MAIN_STAR,
+        MAIN_STATIC,
+        MAIN_TELEPORTER,
+        MAIN_WALL
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game
+{
+    public enum StageType
+    {
+        MAIN,
+        DODGE,
+        MIRROR,
+        CIRCLE
+    }
+}

@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum StyleType
+    {
+        STANDARD,
+        LASER,
+        ONEDIMENSION,
+        PATIENT,
+        INFINITE
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the engine: the audio listener (only the global volume).
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Holds the global volume the game fades; nothing is heard.
+    /// </summary>
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1;
+    }
+}

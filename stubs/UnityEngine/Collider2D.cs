@@ -1,0 +1,49 @@
+// Stand-in for the engine: the base of the 2D trigger colliders.
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An axis-aligned world shape (no rotation) from the object's world position and lossy scale.
+    /// </summary>
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        /// <summary>
+        /// World bounds of the shape (z size 0).
+        /// </summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector2 h = HalfExtents();
+                return new Bounds(Center(), new Vector3(h.x * 2, h.y * 2, 0));
+            }
+        }
+
+        /// <summary>
+        /// World x, y scale of the object.
+        /// </summary>
+        internal Vector2 WorldScale()
+        {
+            Vector3 s = transform.lossyScale;
+            return new Vector2(Mathf.Abs(s.x), Mathf.Abs(s.y));
+        }
+
+        /// <summary>
+        /// World centre of the shape.
+        /// </summary>
+        internal Vector2 Center()
+        {
+            Vector3 p = transform.position;
+            Vector3 s = transform.lossyScale;
+            return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
+        }
+
+        /// <summary>
+        /// Half width and half height of the shape's world box.
+        /// </summary>
+        internal abstract Vector2 HalfExtents();
+    }
+}

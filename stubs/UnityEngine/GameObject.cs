@@ -1,0 +1,205 @@
+// Stand-in for the engine: GameObject, an object in the scene holding components.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A scene object: a Transform first, then its other components; active or not.
+    /// </summary>
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+
+        internal bool activeSelfField = true;
+
+        /// <summary>Set on a prefab's root (Prefab.Create): the object and its children are not in the scene.</summary>
+        internal bool template;
+
+        /// <summary>Set by DontDestroyOnLoad on a root object.</summary>
+        internal bool keepOnLoad;
+
+        private string tagField = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            objectName = name;
+            Attach(new Transform());
+            Engine.objects.Add(this);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public string tag
+        {
+            get { return tagField; }
+            set { tagField = value; }
+        }
+
+        public bool activeSelf { get { return activeSelfField; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform parent = transform.parent;
+                return activeSelfField && (parent == null || parent.gameObject.activeInHierarchy);
+            }
+        }
+
+        /// <summary>True when the object is in the scene (not destroyed, not part of a prefab).</summary>
+        internal bool live { get { return !destroyed && !transform.root.gameObject.template; } }
+
+        public bool CompareTag(string t)
+        {
+            return tagField == t;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField != value)
+            {
+                activeSelfField = value;
+                Engine.Refresh(this);
+            }
+        }
+
+        internal void Attach(Component c)
+        {
+            c.owner = this;
+            if (c is Transform t)
+            {
+                if (components.Count > 0)
+                {
+                    Transform old = (Transform)components[0];
+                    t.CopyPlace(old);
+                    components[0] = t;
+                    return;
+                }
+                components.Insert(0, t);
+                return;
+            }
+            components.Add(c);
+        }
+
+        /// <summary>
+        /// Adds a component; an active scene object's new script gets Awake and OnEnable at once.
+        /// A RectTransform replaces the Transform; UI parts and Canvas make the object a RectTransform.
+        /// </summary>
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            if (type.Assembly == typeof(GameObject).Assembly && !(transform is RectTransform)
+                && (type.Namespace == "UnityEngine.UI" || type.Name == "Canvas"))
+            {
+                Attach(new RectTransform());
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            Engine.Refresh(this);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components)
+            {
+                if (c is T t)
+                {
+                    return t;
+                }
+            }
+            return default(T);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+            {
+                if (c is T t)
+                {
+                    found.Add(t);
+                }
+            }
+            return found.ToArray();
+        }
+
+        /// <summary>The first T on this object or one of its parents.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>The first T on this object or below it, active objects only.</summary>
+        public T GetComponentInChildren<T>()
+        {
+            T[] all = GetComponentsInChildren<T>();
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        /// <summary>Every T on this object and below it, active objects only.</summary>
+        public T[] GetComponentsInChildren<T>()
+        {
+            List<T> found = new List<T>();
+            if (activeInHierarchy)
+            {
+                Collect(transform, found);
+            }
+            return found.ToArray();
+        }
+
+        private static void Collect<T>(Transform t, List<T> found)
+        {
+            found.AddRange(t.gameObject.GetComponents<T>());
+            foreach (Transform child in t.children)
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    Collect(child, found);
+                }
+            }
+        }
+
+        /// <summary>Calls the method by name (private and overridden too) on every enabled script of this object.</summary>
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed)
+                {
+                    MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value);
+                    if (m != null)
+                    {
+                        received = true;
+                        Engine.Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
+                    }
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for the engine: JsonUtility, JSON of an object's public fields.
+using System;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// JSON through System.Text.Json: public fields only (no properties), enums as numbers,
+    /// [NonSerialized] fields and fields holding engine objects left out; missing keys keep their values.
+    /// </summary>
+    public static class JsonUtility
+    {
+        private static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } }
+        };
+
+        public static string ToJson(object obj)
+        {
+            return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), options);
+        }
+
+        public static T FromJson<T>(string json)
+        {
+            return JsonSerializer.Deserialize<T>(json, options);
+        }
+
+        /// <summary>Sets the fields of an existing object from the JSON's keys.</summary>
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            using (JsonDocument doc = JsonDocument.Parse(json))
+            {
+                foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+                {
+                    FieldInfo f = objectToOverwrite.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
+                    if (f != null && Kept(f))
+                    {
+                        f.SetValue(objectToOverwrite, p.Value.Deserialize(f.FieldType, options));
+                    }
+                }
+            }
+        }
+
+        private static bool Kept(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Object).IsAssignableFrom(f.FieldType);
+        }
+
+        private static void FieldsOnly(JsonTypeInfo info)
+        {
+            if (info.Kind != JsonTypeInfoKind.Object)
+            {
+                return;
+            }
+            for (int i = info.Properties.Count - 1; i >= 0; i--)
+            {
+                if (!(info.Properties[i].AttributeProvider is FieldInfo f) || !Kept(f))
+                {
+                    info.Properties.RemoveAt(i);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the engine: RuntimePlatform.
+namespace UnityEngine
+{
+    /// <summary>
+    /// Where the game runs: the phone players, or the editor (the start's --editor).
+    /// </summary>
+    public enum RuntimePlatform
+    {
+        WindowsEditor,
+        OSXEditor,
+        LinuxEditor,
+        Android,
+        IPhonePlayer
+    }
+}
