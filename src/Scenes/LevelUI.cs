@@ -260,7 +260,7 @@ namespace Game
 			p.coinsCollectedText = Label("CoinsCollected", s);
 			p.expBar = Img("ExpBar", s, "expBar").gameObject.AddComponent<BaseFillBar2D>();
 			p.currentExpLevelText = Label("ExpLevel", s);
-			p.playAgainButton = Btn("Restart", s, p.Restart);
+			p.playAgainButton = Btn("Restart", s, p.Restart, "PlayAgain");
 			p.quitButton = Btn("Menu", s, p.Quit);
 
 			p.shipPanel = Hidden(Child("NewShipPanel", t));

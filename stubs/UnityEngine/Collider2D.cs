@@ -11,18 +11,6 @@ namespace UnityEngine
         public Vector2 offset;
 
         /// <summary>
-        /// World bounds of the shape (z size 0).
-        /// </summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 h = HalfExtents();
-                return new Bounds(Center(), new Vector3(h.x * 2, h.y * 2, 0));
-            }
-        }
-
-        /// <summary>
         /// World x, y scale of the object.
         /// </summary>
         internal Vector2 WorldScale()

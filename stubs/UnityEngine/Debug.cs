@@ -11,7 +11,7 @@ namespace UnityEngine
             Player.Out.WriteLine("[log] " + message);
         }
 
-        public static void LogError(object message)
+        internal static void LogError(object message)
         {
             Player.Out.WriteLine("[log] " + message);
         }

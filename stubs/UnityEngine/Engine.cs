@@ -13,6 +13,7 @@ namespace UnityEngine
     /// </summary>
     internal static class Engine
     {
+        /// <summary>A call asked for by MonoBehaviour.Invoke, due at a scaled time.</summary>
         private sealed class Invocation
         {
             internal MonoBehaviour owner;
@@ -54,11 +55,6 @@ namespace UnityEngine
             found = found ?? Lookup(type, name, null, false);
             methods[key] = found;
             return found;
-        }
-
-        internal static MethodInfo FindMethod(Type type, string name, object value)
-        {
-            return FindMethod(type, name, true, value);
         }
 
         private static MethodInfo Lookup(Type type, string name, Type valueType, bool oneParameter)
@@ -187,25 +183,38 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Every component of live scene objects (active in the hierarchy if asked), in creation order.</summary>
-        internal static IEnumerable<Component> LiveComponents(bool activeOnly)
+        /// <summary>Every component of active live scene objects, root by root, parents before children.</summary>
+        internal static List<Component> LiveComponents()
         {
-            foreach (GameObject go in objects.ToArray())
+            List<Component> list = new List<Component>();
+            foreach (GameObject go in objects)
             {
-                if (go.live && (!activeOnly || go.activeInHierarchy))
+                if (go.transform.parentField == null && !go.template && !go.destroyed)
                 {
-                    foreach (Component c in go.components.ToArray())
-                    {
-                        yield return c;
-                    }
+                    CollectActive(go.transform, list);
                 }
+            }
+            return list;
+        }
+
+        private static void CollectActive(Transform t, List<Component> into)
+        {
+            GameObject go = t.gameObject;
+            if (!go.activeSelfField)
+            {
+                return;
+            }
+            into.AddRange(go.components);
+            foreach (Transform child in t.children)
+            {
+                CollectActive(child, into);
             }
         }
 
         private static List<MonoBehaviour> RunningScripts()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (Component c in LiveComponents(true))
+            foreach (Component c in LiveComponents())
             {
                 if (c is MonoBehaviour mb && mb.enabled && mb.awoken)
                 {

@@ -22,10 +22,6 @@ namespace UnityEngine
 
         private string tagField = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             objectName = name;
@@ -56,11 +52,6 @@ namespace UnityEngine
 
         /// <summary>True when the object is in the scene (not destroyed, not part of a prefab).</summary>
         internal bool live { get { return !destroyed && !transform.root.gameObject.template; } }
-
-        public bool CompareTag(string t)
-        {
-            return tagField == t;
-        }
 
         public void SetActive(bool value)
         {
@@ -95,17 +86,17 @@ namespace UnityEngine
         /// </summary>
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
+            Type type = typeof(T);
+            if (transform is T existing)
+            {
+                return existing;
+            }
             if (type.Assembly == typeof(GameObject).Assembly && !(transform is RectTransform)
                 && (type.Namespace == "UnityEngine.UI" || type.Name == "Canvas"))
             {
                 Attach(new RectTransform());
             }
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(type, true);
             Attach(c);
             Engine.Refresh(this);
             return c;
@@ -123,19 +114,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
-
         /// <summary>The first T on this object or one of its parents.</summary>
         public T GetComponentInParent<T>()
         {
@@ -150,36 +128,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>The first T on this object or below it, active objects only.</summary>
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        /// <summary>Every T on this object and below it, active objects only.</summary>
-        public T[] GetComponentsInChildren<T>()
-        {
-            List<T> found = new List<T>();
-            if (activeInHierarchy)
-            {
-                Collect(transform, found);
-            }
-            return found.ToArray();
-        }
-
-        private static void Collect<T>(Transform t, List<T> found)
-        {
-            found.AddRange(t.gameObject.GetComponents<T>());
-            foreach (Transform child in t.children)
-            {
-                if (child.gameObject.activeSelf)
-                {
-                    Collect(child, found);
-                }
-            }
-        }
-
         /// <summary>Calls the method by name (private and overridden too) on every enabled script of this object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -188,7 +136,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed)
                 {
-                    MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value);
+                    MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, true, value);
                     if (m != null)
                     {
                         received = true;

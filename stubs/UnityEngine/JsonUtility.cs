@@ -1,6 +1,7 @@
 // Stand-in for the engine: JsonUtility, JSON of an object's public fields.
 using System;
 using System.Reflection;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
@@ -16,6 +17,7 @@ namespace UnityEngine
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
+            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
             NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } }
         };

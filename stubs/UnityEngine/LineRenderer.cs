@@ -9,12 +9,6 @@ namespace UnityEngine
     {
         private Vector3[] points = new Vector3[2];
 
-        public int positionCount
-        {
-            get { return points.Length; }
-            set { System.Array.Resize(ref points, value); }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             points[index] = position;

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static float Abs(float f) { return Math.Abs(f); }
 
-        public static int Abs(int i) { return Math.Abs(i); }
-
         public static float Sin(float f) { return (float)Math.Sin(f); }
 
         public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -62,7 +60,7 @@ namespace UnityEngine
             return a + delta * Clamp01(t);
         }
 
-        public static float Repeat(float t, float length)
+        internal static float Repeat(float t, float length)
         {
             return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }

@@ -63,7 +63,7 @@ namespace UnityEngine
         {
             if (owner == null || !owner.live || !owner.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return false;
             }
             return true;

@@ -108,7 +108,7 @@ namespace UnityEngine
         /// <summary>The first component of type T on an active live scene object, or null.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Component c in Engine.LiveComponents(true))
+            foreach (Component c in Engine.LiveComponents())
             {
                 if (c is T t)
                 {
@@ -122,7 +122,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
-            foreach (Component c in Engine.LiveComponents(true))
+            foreach (Component c in Engine.LiveComponents())
             {
                 if (c is T t)
                 {

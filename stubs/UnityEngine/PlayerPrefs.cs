@@ -1,6 +1,7 @@
 // Stand-in for the engine: PlayerPrefs, saved key/value settings.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -11,6 +12,12 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, string> values;
+
+        private static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
+            WriteIndented = true
+        };
 
         private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
@@ -61,7 +68,7 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, options));
         }
 
         /// <summary>Forgets the cache, so the next use reads the file again.</summary>

@@ -6,8 +6,6 @@ namespace UnityEngine
     /// </summary>
     public enum RuntimePlatform
     {
-        WindowsEditor,
-        OSXEditor,
         LinuxEditor,
         Android,
         IPhonePlayer

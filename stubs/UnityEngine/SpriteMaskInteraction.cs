@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum SpriteMaskInteraction
     {
         None,
-        VisibleInsideMask,
-        VisibleOutsideMask
+        VisibleInsideMask
     }
 }

@@ -61,10 +61,9 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentField; }
-            set { SetParent(value, true); }
         }
 
-        public Transform root { get { return parentField == null ? this : parentField.root; } }
+        internal Transform root { get { return parentField == null ? this : parentField.root; } }
 
         public int childCount { get { return children.Count; } }
 
@@ -130,14 +129,14 @@ namespace UnityEngine
         }
 
         /// <summary>A point in this transform's space turned into a world point.</summary>
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = Rotate(Scale(p, localScaleField), localEulerField.z) + localPositionField;
             return parentField == null ? v : parentField.TransformPoint(v);
         }
 
         /// <summary>A world point turned into a point in this transform's space.</summary>
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentField == null ? p : parentField.InverseTransformPoint(p);
             return Divide(Rotate(v - localPositionField, -localEulerField.z), localScaleField);

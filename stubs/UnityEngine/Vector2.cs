@@ -18,8 +18,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
@@ -29,7 +27,7 @@ namespace UnityEngine
             get
             {
                 float m = magnitude;
-                return m > 1e-5f ? new Vector2(x / m, y / m) : zero;
+                return m > 1e-5f ? new Vector2(x / m, y / m) : new Vector2(0f, 0f);
             }
         }
 
@@ -67,6 +65,7 @@ namespace UnityEngine
 
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
+        /// <summary>Approximately equal, as in the engine.</summary>
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
 
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
