@@ -292,39 +292,39 @@ namespace Game {
 		/// The main stage's enemy prefabs in EnemyType order (the patterns' indices).
 		/// </summary>
 		static List<EnemyBase> MainEnemies() {
-			MainEnemy_Boss boss = Main<MainEnemy_Boss>(EnemyType.MAIN_BOSS, new Color(1f, 0.2f, 0.3f), 1.2f, 1.2f);
+			MainEnemy_Boss boss = MainEnemy<MainEnemy_Boss>(EnemyType.MAIN_BOSS, new Color(1f, 0.2f, 0.3f), 1.2f, 1.2f);
 			for (int i = 0; i < 4; i++) {
 				Piece(boss, i % 2 == 0 ? -0.95f : 0.95f, i < 2 ? -0.95f : 0.95f, 0.7f, 0.7f);
 			}
-			MainEnemy_Charger charger = Main<MainEnemy_Charger>(EnemyType.MAIN_CHARGER, new Color(1f, 0.6f, 0.1f), 0.8f, 0.8f);
+			MainEnemy_Charger charger = MainEnemy<MainEnemy_Charger>(EnemyType.MAIN_CHARGER, new Color(1f, 0.6f, 0.1f), 0.8f, 0.8f);
 			charger.chargingParticles = Hide(Obj("ChargingParticles", charger.transform, 0, 0.5f));
-			MainEnemy_Reflector reflector = Main<MainEnemy_Reflector>(EnemyType.MAIN_REFLECTOR, new Color(0.6f, 0.8f, 1f), 0.8f, 0.8f);
+			MainEnemy_Reflector reflector = MainEnemy<MainEnemy_Reflector>(EnemyType.MAIN_REFLECTOR, new Color(0.6f, 0.8f, 1f), 0.8f, 0.8f);
 			// The shield stands in front, where the enemy faces the ship; it starts down.
 			reflector.shieldPiece = Piece(reflector, 0, 0.65f, 1.2f, 0.25f);
 			Hide(reflector.shieldPiece.gameObject);
 
 			return new List<EnemyBase> {
 				boss,
-				Main<MainEnemy_Cannon>(EnemyType.MAIN_CANNON, new Color(0.7f, 0.7f, 0.7f), 0.8f, 0.8f),
-				Main<MainEnemy_Catapult>(EnemyType.MAIN_CATAPULT, new Color(0.9f, 0.4f, 0.2f), 0.9f, 0.9f),
+				MainEnemy<MainEnemy_Cannon>(EnemyType.MAIN_CANNON, new Color(0.7f, 0.7f, 0.7f), 0.8f, 0.8f),
+				MainEnemy<MainEnemy_Catapult>(EnemyType.MAIN_CATAPULT, new Color(0.9f, 0.4f, 0.2f), 0.9f, 0.9f),
 				charger,
-				Main<MainEnemy_FieldDown>(EnemyType.MAIN_FIELDDOWN, new Color(0.2f, 0.4f, 1f), 3.6f, 1.6f),
-				Main<MainEnemy_FieldUp>(EnemyType.MAIN_FIELDUP, new Color(1f, 0.3f, 0.6f), 3.6f, 1.6f),
-				Main<MainEnemy_Heavy>(EnemyType.MAIN_HEAVY, new Color(0.6f, 0.2f, 0.2f), 1.1f, 1.1f),
-				Main<MainEnemy_Light>(EnemyType.MAIN_LIGHT, new Color(1f, 0.4f, 0.4f), 0.6f, 0.6f),
-				Main<MainEnemy_Medium>(EnemyType.MAIN_MEDIUM, new Color(0.9f, 0.3f, 0.3f), 0.8f, 0.8f),
-				Main<MainEnemy_Portal>(EnemyType.MAIN_PORTAL, new Color(0.5f, 0.2f, 1f), 0.9f, 0.9f),
+				MainEnemy<MainEnemy_FieldDown>(EnemyType.MAIN_FIELDDOWN, new Color(0.2f, 0.4f, 1f), 3.6f, 1.6f),
+				MainEnemy<MainEnemy_FieldUp>(EnemyType.MAIN_FIELDUP, new Color(1f, 0.3f, 0.6f), 3.6f, 1.6f),
+				MainEnemy<MainEnemy_Heavy>(EnemyType.MAIN_HEAVY, new Color(0.6f, 0.2f, 0.2f), 1.1f, 1.1f),
+				MainEnemy<MainEnemy_Light>(EnemyType.MAIN_LIGHT, new Color(1f, 0.4f, 0.4f), 0.6f, 0.6f),
+				MainEnemy<MainEnemy_Medium>(EnemyType.MAIN_MEDIUM, new Color(0.9f, 0.3f, 0.3f), 0.8f, 0.8f),
+				MainEnemy<MainEnemy_Portal>(EnemyType.MAIN_PORTAL, new Color(0.5f, 0.2f, 1f), 0.9f, 0.9f),
 				reflector,
-				Row(Main<MainEnemy_Rock>(EnemyType.MAIN_ROCK, new Color(0.5f, 0.4f, 0.3f), 0.9f, 0.9f), 1, 0.75f, 0.6f),
-				Row(Main<MainEnemy_Rubber>(EnemyType.MAIN_RUBBER, new Color(0.3f, 0.9f, 0.3f), 0.8f, 0.3f), 1, 0.82f, 0.3f),
-				Main<MainEnemy_Rune>(EnemyType.MAIN_RUNE, new Color(1f, 0.9f, 0.2f), 0.9f, 0.9f),
-				Main<MainEnemy_Scout>(EnemyType.MAIN_SCOUT, new Color(1f, 0.6f, 0.6f), 0.6f, 0.6f),
-				Main<MainEnemy_Spinner>(EnemyType.MAIN_SPINNER, new Color(0.9f, 0.2f, 0.8f), 0.8f, 0.8f),
-				Main<MainEnemy_Splitter>(EnemyType.MAIN_SPLITTER, new Color(0.2f, 0.9f, 0.9f), 0.8f, 0.8f),
-				Row(Main<MainEnemy_Star>(EnemyType.MAIN_STAR, new Color(0.8f, 0.8f, 0.9f), 0.6f, 0.6f), 1, 0.8f, 0.6f),
-				Main<MainEnemy_Static>(EnemyType.MAIN_STATIC, new Color(0.8f, 0.5f, 0.2f), 0.8f, 0.8f),
-				Main<MainEnemy_Teleporter>(EnemyType.MAIN_TELEPORTER, new Color(0.6f, 0.3f, 0.9f), 0.7f, 0.7f),
-				Row(Main<MainEnemy_Wall>(EnemyType.MAIN_WALL, new Color(0.6f, 0.6f, 0.6f), 0.7f, 0.5f), 2, 0.72f, 0.5f),
+				Row(MainEnemy<MainEnemy_Rock>(EnemyType.MAIN_ROCK, new Color(0.5f, 0.4f, 0.3f), 0.9f, 0.9f), 1, 0.75f, 0.6f),
+				Row(MainEnemy<MainEnemy_Rubber>(EnemyType.MAIN_RUBBER, new Color(0.3f, 0.9f, 0.3f), 0.8f, 0.3f), 1, 0.82f, 0.3f),
+				MainEnemy<MainEnemy_Rune>(EnemyType.MAIN_RUNE, new Color(1f, 0.9f, 0.2f), 0.9f, 0.9f),
+				MainEnemy<MainEnemy_Scout>(EnemyType.MAIN_SCOUT, new Color(1f, 0.6f, 0.6f), 0.6f, 0.6f),
+				MainEnemy<MainEnemy_Spinner>(EnemyType.MAIN_SPINNER, new Color(0.9f, 0.2f, 0.8f), 0.8f, 0.8f),
+				MainEnemy<MainEnemy_Splitter>(EnemyType.MAIN_SPLITTER, new Color(0.2f, 0.9f, 0.9f), 0.8f, 0.8f),
+				Row(MainEnemy<MainEnemy_Star>(EnemyType.MAIN_STAR, new Color(0.8f, 0.8f, 0.9f), 0.6f, 0.6f), 1, 0.8f, 0.6f),
+				MainEnemy<MainEnemy_Static>(EnemyType.MAIN_STATIC, new Color(0.8f, 0.5f, 0.2f), 0.8f, 0.8f),
+				MainEnemy<MainEnemy_Teleporter>(EnemyType.MAIN_TELEPORTER, new Color(0.6f, 0.3f, 0.9f), 0.7f, 0.7f),
+				Row(MainEnemy<MainEnemy_Wall>(EnemyType.MAIN_WALL, new Color(0.6f, 0.6f, 0.6f), 0.7f, 0.5f), 2, 0.72f, 0.5f),
 			};
 		}
 
@@ -333,7 +333,7 @@ namespace Game {
 		/// faces). Fields carry a rigidbody, so their piece's trigger reaches them; every other
 		/// enemy has a body collider on its own object, which is what a field looks for.
 		/// </summary>
-		static T Main<T>(EnemyType type, Color color, float w, float h) where T : MainEnemy {
+		static T MainEnemy<T>(EnemyType type, Color color, float w, float h) where T : MainEnemy {
 			T e = Enemy<T>(typeof(T).Name, type, color);
 			e.barrel = Obj("Barrel", e.transform, 0, h / 2 + 0.1f);
 			Piece(e, 0, 0, w, h);
