@@ -4,12 +4,10 @@ using UnityEngine.UI;
 namespace Base
 {
     /// <summary>
-    /// A number shown on a label: the Text set in label, or else the Text on this object.
+    /// A number shown on the Text of this object.
     /// </summary>
     public class BaseCounterLabelUI : MonoBehaviour
     {
-        public Text label;
-
         private int _count;
 
         public int count
@@ -21,11 +19,7 @@ namespace Base
             set
             {
                 _count = value;
-                if (label == null)
-                {
-                    label = GetComponent<Text>();
-                }
-                label.text = value.ToString();
+                GetComponent<Text>().text = value.ToString();
             }
         }
     }

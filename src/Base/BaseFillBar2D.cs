@@ -4,13 +4,10 @@ using UnityEngine.UI;
 namespace Base
 {
     /// <summary>
-    /// A bar filled to percent (0..1): the Image set in bar, or else the Image on this object
-    /// (added if it has none).
+    /// A bar filled to percent (0..1): the Image on this object shows it.
     /// </summary>
     public class BaseFillBar2D : MonoBehaviour
     {
-        public Image bar;
-
         private float _percent;
 
         public float percent
@@ -22,15 +19,7 @@ namespace Base
             set
             {
                 _percent = Mathf.Clamp01(value);
-                if (bar == null)
-                {
-                    bar = GetComponent<Image>();
-                }
-                if (bar == null)
-                {
-                    bar = gameObject.AddComponent<Image>();
-                }
-                bar.fillAmount = _percent;
+                GetComponent<Image>().fillAmount = _percent;
             }
         }
     }

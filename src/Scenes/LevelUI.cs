@@ -366,10 +366,7 @@ namespace Game
 
 		static BaseCounterLabelUI Counter(Transform parent)
 		{
-			Text text = Label("Coins", parent);
-			BaseCounterLabelUI counter = text.gameObject.AddComponent<BaseCounterLabelUI>();
-			counter.label = text;
-			return counter;
+			return Label("Coins", parent).gameObject.AddComponent<BaseCounterLabelUI>();
 		}
 
 		/// <summary>
