@@ -19,8 +19,6 @@ namespace Game
 		private static readonly JsonSerializerOptions options = new JsonSerializerOptions
 		{
 			IncludeFields = true,
-			ReadCommentHandling = JsonCommentHandling.Skip,
-			AllowTrailingCommas = true,
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SkipEngineReferences } }
 		};
 
@@ -35,17 +33,12 @@ namespace Game
 		}
 
 		/// <summary>
-		/// The enemies list comes back empty: the scene adds the stage's prefabs in the order the
+		/// The enemies list is left unset: the scene sets the stage's prefabs in the order the
 		/// patterns' indices use.
 		/// </summary>
 		public static EnemyPatternList LoadPatterns(string file)
 		{
-			EnemyPatternList list = Load<EnemyPatternList>(file);
-			list.paths = list.paths ?? new List<EnemyPath>();
-			list.patterns = list.patterns ?? new List<EnemyPattern>();
-			list.specialPatterns = list.specialPatterns ?? new List<EnemyPattern>();
-			list.enemies = new List<EnemyBase>();
-			return list;
+			return Load<EnemyPatternList>(file);
 		}
 
 		/// <summary>
