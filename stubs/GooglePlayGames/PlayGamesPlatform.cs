@@ -10,11 +10,8 @@ namespace GooglePlayGames
     /// </summary>
     public class PlayGamesPlatform
     {
-        private static PlayGamesClientConfiguration configuration;
-
         public static void InitializeInstance(PlayGamesClientConfiguration config)
         {
-            configuration = config;
         }
 
         public static void Activate()

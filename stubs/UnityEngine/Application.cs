@@ -24,15 +24,7 @@ namespace UnityEngine
         {
             get
             {
-                switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-                {
-                    case "en":
-                        return SystemLanguage.English;
-                    case "es":
-                        return SystemLanguage.Spanish;
-                    default:
-                        return SystemLanguage.Unknown;
-                }
+                return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "es" ? SystemLanguage.Spanish : SystemLanguage.English;
             }
         }
 

@@ -7,20 +7,15 @@ namespace UnityEngine
     /// </summary>
     public class AudioClip : Object
     {
-        private float lengthSeconds;
-
         /// <summary>
         /// Stand-in only: a placeholder clip lasting length seconds.
         /// </summary>
         public AudioClip(string name, float length)
         {
-            this.name = name;
-            lengthSeconds = length;
+            objectName = name;
+            this.length = length;
         }
 
-        public float length
-        {
-            get { return lengthSeconds; }
-        }
+        public float length { get; }
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
     /// <summary>
     /// Holds the global volume the game fades; nothing is heard.
     /// </summary>
-    public class AudioListener : Behaviour
+    public static class AudioListener
     {
         public static float volume = 1;
     }

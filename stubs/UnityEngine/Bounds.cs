@@ -18,10 +18,8 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 extents { get { return size / 2f; } }
+        public Vector3 min { get { return center - size / 2f; } }
 
-        public Vector3 min { get { return center - extents; } }
-
-        public Vector3 max { get { return center + extents; } }
+        public Vector3 max { get { return center + size / 2f; } }
     }
 }

@@ -3,7 +3,7 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// A box of size x lossy scale around the object's position plus offset.
+    /// A box of size x lossy scale around the object's position.
     /// </summary>
     public class BoxCollider2D : Collider2D
     {

@@ -3,7 +3,7 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// A circle of radius x the larger lossy scale axis around the object's position plus offset.
+    /// A circle of radius x the larger lossy scale axis around the object's position.
     /// </summary>
     public class CircleCollider2D : Collider2D
     {

@@ -8,7 +8,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         /// <summary>
         /// World x, y scale of the object.
@@ -24,9 +23,7 @@ namespace UnityEngine
         /// </summary>
         internal Vector2 Center()
         {
-            Vector3 p = transform.position;
-            Vector3 s = transform.lossyScale;
-            return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
+            return transform.position;
         }
 
         /// <summary>

@@ -15,11 +15,7 @@ namespace UnityEngine
 
         public Transform transform { get { return owner?.transform; } }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
+        public string tag { get { return owner.tag; } }
 
         public T GetComponent<T>()
         {

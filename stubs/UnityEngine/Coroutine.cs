@@ -6,7 +6,7 @@ namespace UnityEngine
     /// <summary>
     /// A running coroutine; yielding it waits until it ends.
     /// </summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

@@ -10,10 +10,5 @@ namespace UnityEngine
         {
             Player.Out.WriteLine("[log] " + message);
         }
-
-        internal static void LogError(object message)
-        {
-            Player.Out.WriteLine("[log] " + message);
-        }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<Invocation> invocations = new List<Invocation>();
-        private static readonly List<Object> toDestroy = new List<Object>();
+        private static readonly List<GameObject> toDestroy = new List<GameObject>();
         private static readonly Dictionary<(Type, string, bool, Type), MethodInfo> methods =
             new Dictionary<(Type, string, bool, Type), MethodInfo>();
 
@@ -84,16 +84,15 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a script's method; an exception is printed and the run goes on, as in the engine.</summary>
-        internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
+        internal static void Call(MonoBehaviour mb, MethodInfo m, object[] args)
         {
             try
             {
-                return m.Invoke(mb, args);
+                m.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
                 Report(e.InnerException ?? e);
-                return null;
             }
         }
 
@@ -251,7 +250,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            if (routine == null || !owner.CanRunCoroutine())
+            if (!owner.CanRunCoroutine())
             {
                 return null;
             }
@@ -295,10 +294,6 @@ namespace UnityEngine
             {
                 c.waitFor = inner;
             }
-            else if (current is IEnumerator nested)
-            {
-                c.waitFor = StartCoroutine(c.owner, nested, null);
-            }
         }
 
         private static bool Ready(Coroutine c)
@@ -337,9 +332,9 @@ namespace UnityEngine
             invocations.Add(new Invocation { owner = owner, methodName = methodName, due = Time.scaledClock + delay });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string methodName)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            invocations.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
+            invocations.RemoveAll(i => i.owner == (object)owner);
         }
 
         private static void RunInvocations()
@@ -357,7 +352,7 @@ namespace UnityEngine
 
         // ----- destruction and scenes -----
 
-        internal static void DestroyLater(Object obj)
+        internal static void DestroyLater(GameObject obj)
         {
             if (!ReferenceEquals(obj, null) && !obj.destroyed && !toDestroy.Contains(obj))
             {
@@ -365,44 +360,27 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyNow(Object obj, bool messages)
+        private static void DestroyNow(GameObject go, bool messages)
         {
-            if (obj.destroyed)
+            if (go.destroyed)
             {
                 return;
             }
-            if (obj is GameObject go)
+            if (messages)
             {
                 List<MonoBehaviour> scripts = new List<MonoBehaviour>();
                 CollectScripts(go.transform, scripts);
-                if (messages)
+                foreach (MonoBehaviour mb in scripts)
                 {
-                    foreach (MonoBehaviour mb in scripts)
+                    if (mb.enableSent && !mb.destroyed)
                     {
-                        if (mb.enableSent && !mb.destroyed)
-                        {
-                            mb.enableSent = false;
-                            Send(mb, "OnDisable");
-                        }
+                        mb.enableSent = false;
+                        Send(mb, "OnDisable");
                     }
                 }
-                go.transform.Link(null);
-                MarkDestroyed(go.transform);
             }
-            else if (obj is Component c && !(obj is Transform))
-            {
-                if (messages && c is MonoBehaviour mb && mb.enableSent)
-                {
-                    mb.enableSent = false;
-                    Send(mb, "OnDisable");
-                }
-                c.owner?.components.Remove(c);
-                Forget(c);
-            }
-            else if (!(obj is Component))
-            {
-                obj.destroyed = true;
-            }
+            go.transform.Link(null);
+            MarkDestroyed(go.transform);
         }
 
         private static void MarkDestroyed(Transform t)
@@ -426,7 +404,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 StopCoroutines(mb, x => true);
-                CancelInvoke(mb, null);
+                CancelInvoke(mb);
             }
         }
 
@@ -494,9 +472,9 @@ namespace UnityEngine
         {
             while (toDestroy.Count > 0)
             {
-                Object obj = toDestroy[0];
+                GameObject go = toDestroy[0];
                 toDestroy.RemoveAt(0);
-                DestroyNow(obj, true);
+                DestroyNow(go, true);
             }
             inFrame = false;
             if (pendingScene != null)

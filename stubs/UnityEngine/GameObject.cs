@@ -20,8 +20,6 @@ namespace UnityEngine
         /// <summary>Set by DontDestroyOnLoad on a root object.</summary>
         internal bool keepOnLoad;
 
-        private string tagField = "Untagged";
-
         public GameObject(string name)
         {
             objectName = name;
@@ -33,11 +31,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
 
-        public string tag
-        {
-            get { return tagField; }
-            set { tagField = value; }
-        }
+        public string tag { get; set; } = "Untagged";
 
         public bool activeSelf { get { return activeSelfField; } }
 
@@ -87,10 +81,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             Type type = typeof(T);
-            if (transform is T existing)
-            {
-                return existing;
-            }
             if (type.Assembly == typeof(GameObject).Assembly && !(transform is RectTransform)
                 && (type.Namespace == "UnityEngine.UI" || type.Name == "Canvas"))
             {
@@ -129,9 +119,8 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method by name (private and overridden too) on every enabled script of this object.</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
-            bool received = false;
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed)
@@ -139,14 +128,9 @@ namespace UnityEngine
                     MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, true, value);
                     if (m != null)
                     {
-                        received = true;
                         Engine.Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
                     }
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
     }

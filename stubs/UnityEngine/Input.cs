@@ -12,11 +12,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> current = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> previous = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
-        {
-            return current.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return current.Contains(key) && !previous.Contains(key);

@@ -32,22 +32,6 @@ namespace UnityEngine
             return JsonSerializer.Deserialize<T>(json, options);
         }
 
-        /// <summary>Sets the fields of an existing object from the JSON's keys.</summary>
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-                {
-                    FieldInfo f = objectToOverwrite.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
-                    if (f != null && Kept(f))
-                    {
-                        f.SetValue(objectToOverwrite, p.Value.Deserialize(f.FieldType, options));
-                    }
-                }
-            }
-        }
-
         private static bool Kept(FieldInfo f)
         {
             return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Object).IsAssignableFrom(f.FieldType);

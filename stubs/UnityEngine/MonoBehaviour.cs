@@ -39,7 +39,7 @@ namespace UnityEngine
             MethodInfo m = Engine.FindMethod(GetType(), methodName, withValue, value);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.Log("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
             if (!CanRunCoroutine())
@@ -63,7 +63,7 @@ namespace UnityEngine
         {
             if (owner == null || !owner.live || !owner.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.Log("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return false;
             }
             return true;
@@ -73,16 +73,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             Engine.StopCoroutines(this, c => c.methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
         }
 
         public void StopAllCoroutines()
@@ -98,7 +88,7 @@ namespace UnityEngine
 
         public void CancelInvoke()
         {
-            Engine.CancelInvoke(this, null);
+            Engine.CancelInvoke(this);
         }
     }
 }

@@ -19,17 +19,6 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
-            set
-            {
-                if (this is Component c && c.gameObject != null)
-                {
-                    c.gameObject.objectName = value;
-                }
-                else
-                {
-                    objectName = value;
-                }
-            }
         }
 
         public static bool operator ==(Object a, Object b)
@@ -48,11 +37,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && destroyed;
@@ -61,11 +45,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
         }
 
         /// <summary>A live scene copy of a GameObject or component (with its whole object).</summary>
@@ -79,30 +58,16 @@ namespace UnityEngine
             return (T)Cloner.Instantiate(original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent);
-        }
-
         /// <summary>Destroys the object at the end of the frame.</summary>
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
             Engine.DestroyLater(obj);
         }
 
         /// <summary>Keeps the object's root across scene loads.</summary>
-        public static void DontDestroyOnLoad(Object target)
+        public static void DontDestroyOnLoad(GameObject target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject.keepOnLoad = true;
-            }
+            target.transform.root.gameObject.keepOnLoad = true;
         }
 
         /// <summary>The first component of type T on an active live scene object, or null.</summary>

@@ -8,7 +8,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         private float durationSeconds = 1;
-        private MinMaxGradient startColorValue;
         private bool playing;
         private float startTime;
 
@@ -25,7 +24,6 @@ namespace UnityEngine
         /// </summary>
         public float time
         {
-            get { return playing ? Time.time - startTime : 0; }
             set { startTime = Time.time - value; }
         }
 
@@ -63,14 +61,13 @@ namespace UnityEngine
 
             public float duration
             {
-                get { return system.durationSeconds; }
                 set { system.durationSeconds = value; }
             }
 
+            /// <summary>Accepted; no particle is drawn.</summary>
             public MinMaxGradient startColor
             {
-                get { return system.startColorValue; }
-                set { system.startColorValue = value; }
+                set { }
             }
         }
 
@@ -79,13 +76,8 @@ namespace UnityEngine
         /// </summary>
         public struct MinMaxGradient
         {
-            public Color colorMin;
-            public Color colorMax;
-
             public MinMaxGradient(Color min, Color max)
             {
-                colorMin = min;
-                colorMax = max;
             }
         }
     }

@@ -142,12 +142,12 @@ namespace UnityEngine
             GameObject own = self.gameObject;
             if (own.activeInHierarchy)
             {
-                own.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+                own.SendMessage(message, other);
             }
             Rigidbody2D body = self.GetComponentInParent<Rigidbody2D>();
             if (body != null && !ReferenceEquals(body.gameObject, own) && body.gameObject.activeInHierarchy)
             {
-                body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+                body.gameObject.SendMessage(message, other);
             }
         }
 

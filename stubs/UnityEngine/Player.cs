@@ -1,6 +1,5 @@
 // Stand-in for the engine: the player (stand-in only), the host's window, input and screen in text.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine.UI;
@@ -120,48 +119,25 @@ namespace UnityEngine
             Out.WriteLine("[error] " + message);
         }
 
-        private static List<T> OnScreen<T>(string name) where T : Component
+        /// <summary>The first T on an active live object of that name, or null.</summary>
+        private static T OnScreen<T>(string name) where T : Component
         {
-            List<T> found = new List<T>();
             foreach (T c in Object.FindObjectsOfType<T>())
             {
                 if (c.gameObject.name == name)
                 {
-                    found.Add(c);
+                    return c;
                 }
             }
-            return found;
-        }
-
-        private static bool Tappable(Button b)
-        {
-            if (!b.enabled || !b.interactable)
-            {
-                return false;
-            }
-            for (Transform t = b.transform; t != null; t = t.parent)
-            {
-                CanvasGroup g = t.gameObject.GetComponent<CanvasGroup>();
-                if (g != null && (!g.interactable || !g.blocksRaycasts))
-                {
-                    return false;
-                }
-            }
-            return true;
+            return null;
         }
 
         private static void Tap(string name)
         {
-            List<Button> buttons = OnScreen<Button>(name);
-            if (buttons.Count == 0)
-            {
-                Error("no button " + name + " on screen");
-                return;
-            }
-            Button button = buttons.Find(Tappable);
+            Button button = OnScreen<Button>(name);
             if (button == null)
             {
-                Error("button " + name + " is not interactable");
+                Error("no button " + name + " on screen");
                 return;
             }
             Engine.RunBetweenFrames(button.onClick.Invoke);
@@ -169,13 +145,13 @@ namespace UnityEngine
 
         private static void Hold(string name, bool down)
         {
-            List<HoldButton> buttons = OnScreen<HoldButton>(name);
-            if (buttons.Count == 0)
+            HoldButton button = OnScreen<HoldButton>(name);
+            if (button == null)
             {
                 Error("no hold button " + name + " on screen");
                 return;
             }
-            Engine.RunBetweenFrames(down ? buttons[0].onPress.Invoke : buttons[0].onRelease.Invoke);
+            Engine.RunBetweenFrames(down ? button.onPress.Invoke : button.onRelease.Invoke);
         }
 
         private static void Key(string command, string name)
@@ -202,15 +178,13 @@ namespace UnityEngine
         {
             if (name != null)
             {
-                foreach (Transform t in Object.FindObjectsOfType<Transform>())
+                Transform t = OnScreen<Transform>(name);
+                if (t == null)
                 {
-                    if (t.gameObject.name == name)
-                    {
-                        Print(t, 0);
-                        return;
-                    }
+                    Error("no object " + name + " on screen");
+                    return;
                 }
-                Error("no object " + name + " on screen");
+                Print(t, 0);
                 return;
             }
             foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>())
@@ -243,8 +217,7 @@ namespace UnityEngine
             {
                 line += " sprite=" + image.sprite.name;
             }
-            Button button = go.GetComponent<Button>();
-            if (button != null && Tappable(button))
+            if (go.GetComponent<Button>() != null)
             {
                 line += " [button]";
             }

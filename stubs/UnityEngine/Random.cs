@@ -16,11 +16,5 @@ namespace UnityEngine
         {
             return max > min ? generator.Next(min, max) : min;
         }
-
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max)
-        {
-            return min + (max - min) * value;
-        }
     }
 }

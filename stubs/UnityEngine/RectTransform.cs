@@ -10,19 +10,17 @@ namespace UnityEngine
 
         public Vector2 sizeDelta
         {
-            get { return sizeDeltaField; }
             set { sizeDeltaField = value; }
         }
 
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(localPositionField.x, localPositionField.y); }
             set { localPositionField = new Vector3(value.x, value.y, localPositionField.z); }
         }
 
         public Rect rect
         {
-            get { return new Rect(-sizeDeltaField.x / 2f, -sizeDeltaField.y / 2f, sizeDeltaField.x, sizeDeltaField.y); }
+            get { return new Rect { width = sizeDeltaField.x }; }
         }
     }
 }

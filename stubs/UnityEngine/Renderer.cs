@@ -8,8 +8,6 @@ namespace UnityEngine
     /// </summary>
     public class Renderer : Component
     {
-        public bool enabled = true;
-
         public Bounds bounds
         {
             get { return new Bounds(transform.position, Size()); }

@@ -23,7 +23,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!scenes.ContainsKey(sceneName))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been registered");
+                Debug.Log("Scene '" + sceneName + "' couldn't be loaded because it has not been registered");
                 return;
             }
             Engine.LoadScene(sceneName);

@@ -15,9 +15,8 @@ namespace UnityEngine
 
         public static void CaptureScreenshot(string filename, int superSize = 1)
         {
-            int scale = Mathf.Max(1, superSize);
-            int width = 720 * scale;
-            int height = 1280 * scale;
+            int width = 720 * superSize;
+            int height = 1280 * superSize;
             string dir = Path.GetDirectoryName(Path.GetFullPath(filename));
             Directory.CreateDirectory(dir);
             using (FileStream file = File.Create(filename))

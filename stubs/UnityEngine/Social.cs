@@ -34,10 +34,7 @@ namespace UnityEngine
                 }
                 Player.Out.WriteLine("[social] score " + score + " to " + board);
             }
-            if (callback != null)
-            {
-                callback(ok);
-            }
+            callback(ok);
         }
 
         public static void ReportProgress(string achievement, double progress, Action<bool> callback)
@@ -52,10 +49,7 @@ namespace UnityEngine
                 }
                 Player.Out.WriteLine("[social] achievement " + achievement + " " + progress + "%");
             }
-            if (callback != null)
-            {
-                callback(ok);
-            }
+            callback(ok);
         }
 
         public static void ShowLeaderboardUI()

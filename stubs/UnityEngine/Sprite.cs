@@ -12,15 +12,7 @@ namespace UnityEngine
         /// </summary>
         public Sprite(string name)
         {
-            this.name = name;
-        }
-
-        /// <summary>
-        /// Local bounds: 1 x 1 unit around the pivot.
-        /// </summary>
-        public Bounds bounds
-        {
-            get { return new Bounds(Vector3.zero, new Vector3(1, 1, 0)); }
+            objectName = name;
         }
     }
 }

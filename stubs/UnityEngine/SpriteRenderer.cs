@@ -17,9 +17,9 @@ namespace UnityEngine
             {
                 return Vector3.zero;
             }
-            Vector3 size = sprite.bounds.size;
+            // A sprite is 1 x 1 unit.
             Vector3 s = transform.lossyScale;
-            return new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z));
+            return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), 0f);
         }
     }
 }

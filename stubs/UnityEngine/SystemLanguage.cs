@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum SystemLanguage
     {
         English,
-        Spanish,
-        Unknown
+        Spanish
     }
 }

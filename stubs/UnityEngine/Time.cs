@@ -13,9 +13,8 @@ namespace UnityEngine
         internal static double unscaledClock;
         internal static double fixedClock;
         internal static bool inFixedStep;
-        private static float timeScaleField = 1f;
 
-        public static float deltaTime { get { return inFixedStep ? FixedStep : frameDelta * timeScaleField; } }
+        public static float deltaTime { get { return inFixedStep ? FixedStep : frameDelta * timeScale; } }
 
         public static float fixedDeltaTime { get { return FixedStep; } }
 
@@ -25,11 +24,7 @@ namespace UnityEngine
 
         public static float unscaledTime { get { return (float)unscaledClock; } }
 
-        public static float timeScale
-        {
-            get { return timeScaleField; }
-            set { timeScaleField = value < 0f ? 0f : value; }
-        }
+        public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
@@ -38,7 +33,7 @@ namespace UnityEngine
             unscaledClock = 0;
             fixedClock = 0;
             inFixedStep = false;
-            timeScaleField = 1f;
+            timeScale = 1f;
         }
     }
 }

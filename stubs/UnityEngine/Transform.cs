@@ -28,7 +28,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return Normalized(localEulerField); }
-            set { localEulerField = value; }
         }
 
         public Vector3 localScale

@@ -77,10 +77,5 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector2 v && x == v.x && y == v.y; }
 
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
     }
 }

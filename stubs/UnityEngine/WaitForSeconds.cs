@@ -4,7 +4,7 @@ namespace UnityEngine
     /// <summary>
     /// Waits the given seconds of scaled time (never ends while the time scale is 0).
     /// </summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 

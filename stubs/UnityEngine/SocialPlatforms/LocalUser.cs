@@ -18,10 +18,7 @@ namespace UnityEngine.SocialPlatforms
                 authenticated = true;
                 Player.Out.WriteLine("[social] signed in");
             }
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
     }
 }

@@ -10,6 +10,5 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour
     {
         public UnityEvent onClick = new UnityEvent();
-        public bool interactable = true;
     }
 }
