@@ -123,16 +123,15 @@ namespace Game
                 circleEnemy.transform.SetParent(transform);
                 circleEnemy.circleStage = this;
                 circleEnemy.parentStage = this;
-                // 360 / divisions is integer division, so 7 divisions give steps of 51 degrees,
-                // not 51.43.
-                circleEnemy.angle = barrelAngle + i * (360 / circleEnemyPrefab.divisions);
+                // 7 divisions give steps of 51.43 degrees.
+                circleEnemy.angle = barrelAngle + i * (360f / circleEnemyPrefab.divisions);
                 circleEnemy.rotateLeft = spinLeft;
                 // Here value is used as the ring's scale rather than coins.
                 circleEnemy.SetScale(value);
-                // Position is set from angle and scale before ResetEnemy restores health and stops
-                // coroutines.
-                circleEnemy.UpdatePosition();
+                // ResetEnemy restores health and sets the distance back to 0 before the position is
+                // set from angle and distance.
                 circleEnemy.ResetEnemy();
+                circleEnemy.UpdatePosition();
 
                 enemies.Add(circleEnemy);
             }

@@ -71,8 +71,9 @@ namespace Game
 
         public void SetPiecesOffset(int v)
         {
-            // Time, scaled by speedFactor, for the enemy to fall to the ship's height.
-            float maxDiff = (GetPosY() - parentStage.ship.GetPosY()) / enemyData.speed * speedFactor;
+            // Time at speed factor 1 for the enemy to fall to the ship's height; FixedUpdate scales
+            // the enemy's and the pieces' moves alike.
+            float maxDiff = (GetPosY() - parentStage.ship.GetPosY()) / enemyData.speed;
 
             foreach (EnemyPiece piece in pieces)
             {

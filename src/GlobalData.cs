@@ -42,7 +42,7 @@ namespace Game {
 		/// </summary>
 		public int GetCurrentExp() {
 			int exp_temp = exp;
-			for (int i = 0; i < LevelLogic.instance.config.game_expLevels.Count && LevelLogic.instance.config.game_expLevels[i] <= exp_temp; exp_temp -= LevelLogic.instance.config.game_expLevels[i], i++) {}
+			for (int i = 0; i < LevelLogic.instance.config.game_expLevels.Count - 1 && LevelLogic.instance.config.game_expLevels[i] <= exp_temp; exp_temp -= LevelLogic.instance.config.game_expLevels[i], i++) {}
 			return exp_temp;
 		}
 

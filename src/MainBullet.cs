@@ -54,7 +54,7 @@ namespace Game
         {
             speed = spd;
 			direction = dir.normalized;
-			rigidBody.velocity = new Vector2 (dir.x * speed * speedFactor * speedModifier, dir.y * speed * speedFactor * speedModifier);
+			rigidBody.velocity = new Vector2 (direction.x * speed * speedFactor * speedModifier, direction.y * speed * speedFactor * speedModifier);
             LookAtDirection ();
         }
 

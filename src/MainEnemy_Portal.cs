@@ -28,6 +28,19 @@ namespace Game
             }
         }
 
+        /// <summary>
+        /// Frees the partner to pair again, so it no longer fires through a pooled portal.
+        /// </summary>
+        public override void PoolEnemy ()
+        {
+            if (otherPortal != null)
+            {
+                otherPortal.otherPortal = null;
+            }
+            otherPortal = null;
+            base.PoolEnemy ();
+        }
+
         protected override void FixedUpdate ()
         {
             base.FixedUpdate ();

@@ -62,7 +62,7 @@ namespace Game
 		public void SetPiecesOffset(int v)
 		{
 			// Time-like value for the enemy's drop to the ship line, used to set piece speeds.
-			float totalOffset = (GetPosY () - parentStage.ship.GetPosY ()) / enemyData.speed * speedFactor;
+			float totalOffset = (GetPosY () - parentStage.ship.GetPosY ()) / enemyData.speed;
 			foreach (EnemyPiece piece in pieces) {
 				float localPosY = UnityEngine.Random.value * 2;
 				// Higher values allow a larger random start offset; v 50 adds up to 2 more, so

@@ -728,9 +728,8 @@ namespace Game
 					break;
 			}
 			
-			// Rounded before the lerp, so the factor is only 0 or 1: intensity 7 of 10 rounds to 1
-			// and gives the max count, 4 of 10 gives the min.
-			float lerp = Mathf.RoundToInt((float)intensity / config.game_maxIntensity);
+			// The count scales with intensity: 5 of 10 gives halfway between min and max.
+			float lerp = (float)intensity / config.game_maxIntensity;
 			lerp = Mathf.Clamp01(lerp);
 			count = Mathf.RoundToInt(Mathf.Lerp(minPatternCount, maxPatternCount, lerp));
             if(matchData.match_style == StyleType.ONEDIMENSION)

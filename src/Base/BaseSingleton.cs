@@ -34,9 +34,9 @@ namespace Base
 
         protected virtual void Awake()
         {
-            // Whichever Awake runs first claims the slot; a getter call before any Awake sets the
-            // field first.
-            if (_instance == null)
+            // Whichever Awake runs first claims the slot; a getter call before any Awake may have
+            // already found this same object, which then stays.
+            if (_instance == null || _instance == this)
             {
                 _instance = this as T;
                 DontDestroyOnLoad(gameObject);

@@ -167,15 +167,15 @@ namespace Base
             musicAudioSource.volume = 0;
 
             var delta = changeMusicData.volume;
-            // The loop ends early if a non-looping clip finishes.
-            while (musicAudioSource.isPlaying && musicAudioSource.volume < changeMusicData.volume)
+            // The loop ends early if a non-looping clip finishes or the music is muted.
+            while (!muteMusic && musicAudioSource.isPlaying && musicAudioSource.volume < changeMusicData.volume)
             {
                 musicAudioSource.volume += delta * 0.1f;
                 yield return new WaitForSecondsRealtime(0.1f);
             }
 
-            // Snaps to the exact target after float steps.
-            musicAudioSource.volume = changeMusicData.volume;
+            // Snaps to the exact target after float steps; muted music stays silent.
+            musicAudioSource.volume = muteMusic ? 0 : changeMusicData.volume;
         }
         public virtual void StopMusic()
         {

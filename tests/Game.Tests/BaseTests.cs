@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Base;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -29,11 +30,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void InputManagerFindsTheHighestActiveInputGroup()
+        public void InputManagerPlacedInASceneStays_FindsTheHighestActiveInputGroup()
         {
             Bare(() =>
             {
-                InputManager m = InputManager.instance;
+                InputManager m = null;
+                SceneManager.RegisterScene("Input", () =>
+                {
+                    m = new GameObject("InputManager").AddComponent<InputManager>();
+                    Assert.Same(m, InputManager.instance);
+                });
+                SceneManager.LoadScene("Input");
                 BaseInputListener[] l = new[] { 1, 4, 3, 2 }.Select(g =>
                 {
                     var listener = new GameObject("Listener" + g).AddComponent<BaseInputListener>();
@@ -65,6 +72,7 @@ namespace Game.Tests
                 l[3].toRemove = true;
                 l[0].inputGroup = -1;
                 Assert.Equal(0, top());
+                Assert.Same(m, InputManager.instance);
             });
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -11,10 +12,11 @@ namespace Game.Tests
     /// <summary>The three bonus stages, each played with the HUD's Left/Right from its start.</summary>
     public class BonusStageTests
     {
-        static GameRun Bonus(StageType type)
+        static GameRun Bonus(StageType type, int level = 0)
         {
             var run = new GameRun(veteran: true);
             run.Match.ship_coins = 50;
+            run.Match.match_level = level;
             run.Level.SwitchStage(type);
             run.UI.ShowLevel();
             run.Do("wait 2");
@@ -54,6 +56,32 @@ namespace Game.Tests
                 string blocked = Hold(run, "Left", 0.2f) + run.Do("wait 6");
                 Assert.InRange(Lost(blocked), 1, 10);
                 Assert.Equal(50 - 2 * Lost(blocked), run.Match.GetCoins());
+            }
+        }
+
+        [Fact]
+        public void Dodge_PiecesCloseTheirOffsetsAsTheObstacleReachesTheShip_AtTheTopSpeed()
+        {
+            using (var run = Bonus(StageType.DODGE, 9))
+            {
+                Assert.Equal(1.5f, run.Match.match_speedFactor);
+                var above = new Dictionary<EnemyBase, bool>();
+                int reached = 0;
+                for (int i = 0; i < 500 && reached < 4; i++)
+                {
+                    run.Do("wait 0.02");
+                    foreach (EnemyBase e in run.Level.dodgeStage.stageData.activeEnemies)
+                    {
+                        bool up = e.GetPosY() > run.Level.dodgeStage.ship.GetPosY();
+                        if (above.TryGetValue(e, out bool was) && was && !up)
+                        {
+                            reached++;
+                            Assert.All(e.pieces.Where(p => p.gameObject.activeSelf), p => Assert.InRange(p.transform.localPosition.y, -0.2f, 0.2f));
+                        }
+                        above[e] = up;
+                    }
+                }
+                Assert.Equal(4, reached);
             }
         }
 

@@ -198,6 +198,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Portal_WhosePartnerIsGone_SwallowsNothing_ANewPortalPairsWithIt()
+        {
+            using (GameRun run = Arena())
+            {
+                MainEnemy first = Spawn(run, EnemyType.MAIN_PORTAL, 12), e = Spawn(run, EnemyType.MAIN_PORTAL, 9);
+                run.Do("wait 2.6");
+                first.Kill();
+                GameObject ship = run.Level.mainStage.ship.gameObject;
+                Assert.DoesNotContain(Watch(run, 0.9f, "down Right", "wait 0", "up Right"), x => x.From != ship);
+                MainEnemy next = Spawn(run, EnemyType.MAIN_PORTAL, 12);
+                run.Do("wait 1.5");
+                Assert.Single(Watch(run, 0.9f, "down Right", "wait 0", "up Right"), x => x.From == next.gameObject);
+            }
+        }
+
+        [Fact]
         public void Props_TakeEnemyShots_RubberBouncesThemAndRockSwallowsThem()
         {
             using (GameRun run = Arena())

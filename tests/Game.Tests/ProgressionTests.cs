@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GetEnemyPattern_UnusedFirst_LeastUsedNext_LowerIntensityRetry_NullAtBottom()
+        public void GetEnemyPattern_UnusedFirst_LeastUsedNext_LowerIntensityRetry_NullAtBottom_ShuffledInAnyOrder()
         {
             using (var run = new GameRun(veteran: true))
             {
@@ -103,19 +103,28 @@ namespace Game.Tests
                 Assert.InRange(Call<EnemyPattern>(main, "GetEnemyPattern", 20, EnemyPatternFilter.LEVEL_NORMAL).d, 10, 12);
                 Assert.Equal(101, Call<EnemyPattern>(main, "GetEnemyPattern", 0, EnemyPatternFilter.SHOOT_TUTORIAL).t);
                 Assert.Null(Call<EnemyPattern>(run.Level.dodgeStage, "GetEnemyPattern", 9, EnemyPatternFilter.RUNE_BOSS));
+
+                var orders = new HashSet<string>();
+                for (int i = 0; i < 200; i++)
+                {
+                    var three = new List<EnemyPattern> { new EnemyPattern { t = 1 }, new EnemyPattern { t = 2 }, new EnemyPattern { t = 3 } };
+                    Utils.ShufflePatternsList(three);
+                    orders.Add(string.Join(",", three.Select(p => p.t)));
+                }
+                Assert.Equal(6, orders.Count);
             }
         }
 
         [Fact]
-        public void GetPatternCount_MinOrMaxByIntensity_OneDimensionMore_RuneStageHundred()
+        public void GetPatternCount_ScalesWithIntensity_OneDimensionMore_RuneStageHundred()
         {
             using (var run = new GameRun(veteran: true))
             {
                 MatchData m = run.Match;
                 int Count(int intensity) => Call<int>(run.Level.circleStage, "GetPatternCount", intensity);
-                Assert.Equal(new[] { 3, 5 }, new[] { 6, 7 }.Select(Count));
+                Assert.Equal(new[] { 3, 4, 4, 5 }, new[] { 0, 6, 7, 13 }.Select(Count));
                 m.match_style = StyleType.ONEDIMENSION;
-                Assert.Equal(new[] { 4, 8 }, new[] { 6, 13 }.Select(Count));
+                Assert.Equal(new[] { 6, 8 }, new[] { 6, 13 }.Select(Count));
                 m.match_subLevel = 3;
                 Assert.Equal(100, Count(1));
             }

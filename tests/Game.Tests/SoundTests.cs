@@ -121,7 +121,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MusicFadesInRealTimeIgnoresTheSameTrackAndStopsWithAFadeOut()
+        public void MusicFadesInRealTimeIgnoresTheSameTrackStopsWithAFadeOutAndStaysMuted()
         {
             Bare(output =>
             {
@@ -147,6 +147,14 @@ namespace Game.Tests
                 Player.Step(0.6f);
                 Assert.False(Music.isPlaying);
                 Assert.Equal(0f, Music.volume);
+
+                SoundManager.instance.MuteMusic(true);
+                SoundManager.instance.PlayMusic(Sound("other", 0, 0, true));
+                Player.Step(1.2f);
+                Assert.True(Music.isPlaying);
+                Assert.Equal(0f, Music.volume);
+                SoundManager.instance.MuteMusic(false);
+                Assert.Equal(1f, Music.volume);
             });
         }
     }
