@@ -37,7 +37,6 @@ namespace Game
             {
                 otherPortal.otherPortal = null;
             }
-            otherPortal = null;
             base.PoolEnemy ();
         }
 
